@@ -1,0 +1,9 @@
+using Renrivan.Licensing.SharePoint;
+
+namespace Renrivan.Licensing.Toolkit
+{
+    public interface ILicenseModel
+    {
+        LicenseData License { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Renrivan.Licensing.Toolkit
+{
+    public interface IMainModel
+    {
+        ILicenseModel LicenseModel { get; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Renrivan.Licensing.Toolkit
+{
+    public interface IProxyModel
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Renrivan.Licensing.Toolkit
+{
+    public interface IRequirementsModel
+    {
+        CheckState[] CheckStates { get; }
+
+        bool Check();
+    }
+}

@@ -1,0 +1,10 @@
+namespace Renrivan.Licensing.SharePoint
+{
+    public enum ActivationScope
+    {
+        EntireFarm,
+        SingleServer,
+        WebApplication,
+        SiteCollection
+    }
+}

@@ -1,0 +1,8 @@
+namespace Renrivan.Licensing.SharePoint
+{
+    public enum PackagePlatform
+    {
+        Server15,
+        Server15PS
+    }
+}
