@@ -1,11 +1,11 @@
-// Stand-in for SharePoint Server 2019, a host program that is not here: a plain in-memory site collection.
+// Stand-in for SharePoint Server 2019, a host program that is not here: a plain in-memory site collection, with nothing for Dispose to release.
 using System;
 using System.Linq;
 using Microsoft.SharePoint.Administration;
 
 namespace Microsoft.SharePoint
 {
-    public class SPSite
+    public class SPSite : IDisposable
     {
         public SPSite(Guid id)
         {
@@ -32,6 +32,10 @@ namespace Microsoft.SharePoint
         public SPWeb OpenWeb()
         {
             return RootWeb;
+        }
+
+        public void Dispose()
+        {
         }
     }
 }

@@ -97,6 +97,7 @@ namespace Renrivan.Licensing.Toolkit.Specific
         {
             foreach (var webApp in SPWebService.ContentService.WebApplications)
                 foreach (SPSite site in webApp.Sites)
+                using (site)
                 {
                     if (!site.RootWeb.DoesUserHavePermissions(SPBasePermissions.FullMask))
                         continue;
