@@ -38,30 +38,30 @@ namespace Renrivan.SharePoint.Licensing
         {
             if (this._site == null) throw new InvalidOperationException("Site collection missing.");
             if (string.IsNullOrEmpty(identifier)) throw new ArgumentNullException("identifier");
-            ActivationData a = new ActivationData();
+            ActivationData activationData = new ActivationData();
 
             if (_sandBox)
             {
-                a.Name = this._site.Url;
-                a.Identifier = identifier;
-                a.SecurityIdentifier = "BOX";
-                a.SiteCollectionId = this._site.ID;
-                a.Scope = ActivationScope.SiteCollection;
-                a.ValidUntil = GetValidUntilValue(this._site.RootWeb.Properties[GetValidUntilKey(identifier)]);
+                activationData.Name = this._site.Url;
+                activationData.Identifier = identifier;
+                activationData.SecurityIdentifier = "BOX";
+                activationData.SiteCollectionId = this._site.ID;
+                activationData.Scope = ActivationScope.SiteCollection;
+                activationData.ValidUntil = GetValidUntilValue(this._site.RootWeb.Properties[GetValidUntilKey(identifier)]);
             }
             else
             {
-                a.Name = this._site.RootWeb.Title;
-                a.Identifier = identifier;
-                a.SecurityIdentifier = GetSecurityIdentifier(this._site.WebApplication.Farm);
-                a.FarmId = this._site.WebApplication.Farm.Id;
-                a.WebApplicationId = this._site.WebApplication.Id;
-                a.SiteCollectionId = this._site.ID;
-                a.Scope = ActivationScope.SiteCollection;
-                a.ValidUntil = GetValidUntilValue(this._site.RootWeb.Properties[GetValidUntilKey(identifier)]);
+                activationData.Name = this._site.RootWeb.Title;
+                activationData.Identifier = identifier;
+                activationData.SecurityIdentifier = GetSecurityIdentifier(this._site.WebApplication.Farm);
+                activationData.FarmId = this._site.WebApplication.Farm.Id;
+                activationData.WebApplicationId = this._site.WebApplication.Id;
+                activationData.SiteCollectionId = this._site.ID;
+                activationData.Scope = ActivationScope.SiteCollection;
+                activationData.ValidUntil = GetValidUntilValue(this._site.RootWeb.Properties[GetValidUntilKey(identifier)]);
             }
 
-            return a;
+            return activationData;
         }
 
         public ActivationKey LoadKey(string identifier)
