@@ -24,7 +24,7 @@ namespace Renrivan.Licensing.Toolkit.Specific
                     LoadSite();
                     break;
             }
-            var activationsCount = License.Activations.Select(a => a).Count();
+            var activationsCount = License.Activations.Count();
             var localActivationsCount = ViewModel.Items.Where(i => i.Activated).Count();
             ViewModel.ForeignActivations = activationsCount - localActivationsCount;
             ViewModel.NotifyLoaded();
